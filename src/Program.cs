@@ -1,0 +1,56 @@
+using System;
+using System.Text;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace ASMExtract
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            if (args.Length == 1)
+            {
+                string path = args[0];
+                if (Directory.Exists(path))
+                {
+                    string[] jsons = Directory.GetFiles(path, "*.json");
+                    foreach(string json in jsons)
+                    {
+                        Console.WriteLine("*** Processing file - " + json + " ***");
+                        string contents = System.IO.File.ReadAllText(@json);
+                        // Returns null for an empty file, which then fails on results.Details.
+                        MigrationResults results = JsonConvert.DeserializeObject<MigrationResults>(contents);
+                        StringBuilder sb = new StringBuilder();
+                        sb.AppendLine("\"SiteName\",\"OverallStatus\",\"ReportTime\",\"CheckPassed\",\"CheckName\",\"DisplayMessage\",\"Status\",\"DisplayTitle\",\"CheckDescription\",\"MoreInfoLink\",\"logFriendlyMessage\"");
+                        // Throws if the report lacks Details, ending the run for all remaining
+                        // files.
+                        foreach(Detail detail in results.Details)
+                        {
+                            // Values are wrapped in quotes but inner quotes, commas and line
+                            // breaks are not escaped, so such text shifts or splits columns.
+                            // CheckPassed is written unquoted as True or False, with a leading
+                            // space before CheckName.
+                            sb.AppendLine($"\"{results.SiteName}\",\"{results.OverallStatus}\",\"{results.ReportTime}\",{detail.CheckPassed}, \"{detail.CheckName}\",\"{detail.DisplayMessage}\",\"{detail.Status}\",\"{detail.DisplayTitle}\",\"{detail.CheckDescription}\",\"{detail.MoreInfoLink}\",\"{detail.logFriendlyMessage}\"");
+                        }
+                        // The CSV takes the JSON file's name and folder, so an existing CSV of
+                        // that name is overwritten on every run.
+                        string csv = Path.ChangeExtension(@json, ".csv");
+                        System.IO.File.WriteAllText(@csv, sb.ToString());
+                        Console.WriteLine("*** Output file - " + csv + " written ***");
+                    }
+                } else
+                {
+                    Console.WriteLine("Path " + path + " does not exist");
+                }
+            } else
+            {
+                Console.WriteLine("Usage - ASMExtract.exe {path to folder containing input JSON files}");
+            }
+            Console.WriteLine("*** Press any key to exit ***");
+            // Keeps the window open when started by double-click; Console.Read returns only after
+            // Enter.
+            Console.Read();
+        }
+    }
+}
