@@ -19,19 +19,18 @@ namespace ASMExtract
                     {
                         Console.WriteLine("*** Processing file - " + json + " ***");
                         string contents = System.IO.File.ReadAllText(@json);
-                        // Returns null for an empty file, which then fails on results.Details.
                         MigrationResults results = JsonConvert.DeserializeObject<MigrationResults>(contents);
                         StringBuilder sb = new StringBuilder();
                         sb.AppendLine("\"SiteName\",\"OverallStatus\",\"ReportTime\",\"CheckPassed\",\"CheckName\",\"DisplayMessage\",\"Status\",\"DisplayTitle\",\"CheckDescription\",\"MoreInfoLink\",\"logFriendlyMessage\"");
-                        // Throws if the report lacks Details, ending the run for all remaining
-                        // files.
-                        foreach(Detail detail in results.Details)
+                        // An empty file or a report without Details gets the header line alone.
+                        if (results?.Details != null)
                         {
-                            // Values are wrapped in quotes but inner quotes, commas and line
-                            // breaks are not escaped, so such text shifts or splits columns.
-                            // CheckPassed is written unquoted as True or False, with a leading
-                            // space before CheckName.
-                            sb.AppendLine($"\"{results.SiteName}\",\"{results.OverallStatus}\",\"{results.ReportTime}\",{detail.CheckPassed}, \"{detail.CheckName}\",\"{detail.DisplayMessage}\",\"{detail.Status}\",\"{detail.DisplayTitle}\",\"{detail.CheckDescription}\",\"{detail.MoreInfoLink}\",\"{detail.logFriendlyMessage}\"");
+                            foreach(Detail detail in results.Details)
+                            {
+                                // Values are wrapped in quotes with inner quotes doubled; CheckPassed
+                                // is written unquoted as True or False.
+                                sb.AppendLine($"\"{Escape(results.SiteName)}\",\"{Escape(results.OverallStatus)}\",\"{Escape(results.ReportTime)}\",{detail.CheckPassed},\"{Escape(detail.CheckName)}\",\"{Escape(detail.DisplayMessage)}\",\"{Escape(detail.Status)}\",\"{Escape(detail.DisplayTitle)}\",\"{Escape(detail.CheckDescription)}\",\"{Escape(detail.MoreInfoLink)}\",\"{Escape(detail.logFriendlyMessage)}\"");
+                            }
                         }
                         // The CSV takes the JSON file's name and folder, so an existing CSV of
                         // that name is overwritten on every run.
@@ -52,5 +51,7 @@ namespace ASMExtract
             // Enter.
             Console.Read();
         }
+
+        static string Escape(string value) => value?.Replace("\"", "\"\"");
     }
 }
